@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,13 @@ using Microsoft.VisualBasic.CompilerServices;
 
 public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
+    private GenFunction objGenFun = new GenFunction();
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        THBookingStatusDetails(Request.QueryString["FromDate"], Request.QueryString["ToDate"], Request.QueryString["Theatre"], Request.QueryString["Checked"]);
+    }
+
     public void THBookingStatusDetails(string fromDate, string ToDate, string Theatre, string @checked)
     {
         DataTable dt = new DataTable();
@@ -397,9 +405,9 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                 var loopTo10 = dtSR1.Rows.Count - 1;
                                 for (p = 0; p <= loopTo10; p++)
                                 {
-                                    k += 1;
                                     if (!Information.IsDBNull(dtSR1.Rows[p]["ICC_DESC"]))
                                     {
+                                        k += 1;
                                         sb.AppendLine("<tr>");
                                         sb.AppendLine("<td  style='border:none !important;vertical-align:top;white-space normal;word-break:break-all;'>");
                                         // Level and type are each appended with " - " only when
@@ -457,4 +465,23 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
         }
     }
 
+    public string GetTypeDescription(string code)
+    {
+        switch (code)
+        {
+            case "CHEIFSURG": return "Chief Surgeon";
+            case "ASTSURG": return "Assistant Surgeon";
+            case "GUSTSURG": return "Guest Surgeon";
+            case "ANAS": return "Anaesthesiologist";
+            default: return code;
+        }
+    }
+
+    // Merges the hospital's header from Web.config into the template; type is passed as "P" by its caller.
+    public bool HospitalInformationIncReport(ref string strHtml, string type)
+    {
+        string hospitalName = ConfigurationManager.AppSettings["HospitalName"];
+        strHtml = strHtml.Replace("[HospitalName]", HttpUtility.HtmlEncode(hospitalName)).Replace("[HospitalAddress]", HttpUtility.HtmlEncode(ConfigurationManager.AppSettings["HospitalAddress"]));
+        return !string.IsNullOrEmpty(hospitalName);
+    }
 }

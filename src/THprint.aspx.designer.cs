@@ -1,0 +1,4 @@
+public partial class Theatre_THprint
+{
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl PrintAreaDiv;
+}
