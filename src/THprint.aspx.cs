@@ -63,7 +63,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                 d = 0;
                 foreach (DataRow row in distinctValues.Rows)
                 {
-                    var foundRows = dtBlock.Select("TheatreDesc = '" + row["TheatreDesc"] + "'");
+                    var foundRows = dtBlock.Select("TheatreDesc = '" + Convert.ToString(row["TheatreDesc"]).Replace("'", "''") + "'");
 
                     sb.AppendLine("<tr>");
                     // colspan 9 matches the nine header columns, so the theatre name spans the
@@ -113,16 +113,15 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                         sb.AppendLine("<td style='white-space: normal;word-break: break-all;' width='15%'>" + HttpUtility.HtmlEncode(Convert.ToString(drow["Remarks"])) + "</td>");
                         sb.AppendLine("<td style='white-space: normal;word-break: break-all;' width='15%'>" + HttpUtility.HtmlEncode(Convert.ToString(drow["SurgeryType"])) + "</td>");
                         sb.AppendLine("</tr>");
-                        // This row is only filled and closed (at the final "</tr>" of the detail
-                        // block) inside the branch below. Keep the open and close tags paired if
-                        // the condition changes.
-                        sb.AppendLine("<tr>");
 
                         // The single & evaluates both operands. CompareString with textCompare
                         // false is a binary, case-sensitive comparison, so only the exact string
                         // "1" turns the detail row on.
                         if (!Information.IsNothing(dtSR) & Operators.CompareString(@checked, "1", false) == 0)
                         {
+                            // The detail row is opened here and closed at the final "</tr>" of
+                            // this branch, so the open and close tags stay paired.
+                            sb.AppendLine("<tr>");
                             sb.AppendLine("<td style='vertical-align:top;width:20%;white-space normal;word-break:break-all;'><table style='width: 100%;' cellspacing='0' class='CommonTable'>");
                             sb.AppendLine("<tr><td class='subheads''>Surgeon(s)</td></tr>");
                             // k numbers surgeons continuously across the chief, assistant, guest

@@ -64,6 +64,8 @@ public class THprintPageTests
         Assert.Contains("Cardiac Theatre", oneTheatre);
         Assert.DoesNotContain("Main Theatre", oneTheatre);
 
+        Assert.Contains("P1005", Get("?FromDate=01/01/2027&ToDate=31/01/2027&Theatre=OT3&Checked=0"));
+
         Assert.Contains("No Booking Status Report !", Get("?FromDate=01/12/2026&ToDate=2026-12-31&Theatre=&Checked=0"));
     }
 
