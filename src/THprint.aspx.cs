@@ -135,8 +135,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='SR' and SurgenType='CHEIFSURG' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -162,8 +161,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='SR' and SurgenType like '%ASTSURG%' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo1 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo1; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -189,8 +187,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='SR' and SurgenType like '%GUSTSURG%' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo2 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo2; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -218,8 +215,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='SR' and SurgenType like '%NONE%' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo3 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo3; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -245,8 +241,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='AN' and SurgenType like '%ANAS%' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
                                 k = 0;
-                                var loopTo4 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo4; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -272,8 +267,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='AN' and SurgenType like '%NONE%' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo5 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo5; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -302,8 +296,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='SN' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
                                 k = 0;
-                                var loopTo6 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo6; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -326,8 +319,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                             {
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='CN' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo7 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo7; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -348,8 +340,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
 
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("EmpType='OT' AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
-                                var loopTo8 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo8; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     sb.AppendLine("<tr>");
@@ -374,8 +365,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select("(EmpType='EQ' or (EquipmentCode IS NOT NULL))  AND TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
                                 k = 0;
-                                var loopTo9 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo9; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     k += 1;
                                     if (!Information.IsDBNull(dtSR1.Rows[p]["EQUIPMENTNAME"]))
@@ -401,8 +391,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                 dtSR1 = new DataTable();
                                 dtSR1 = dtSR.Select(" TB_SLNO =" + "'" + drow["TbSlno"] + "'").CopyToDataTable();
                                 k = 0;
-                                var loopTo10 = dtSR1.Rows.Count - 1;
-                                for (p = 0; p <= loopTo10; p++)
+                                for (p = 0; p < dtSR1.Rows.Count; p++)
                                 {
                                     if (!Information.IsDBNull(dtSR1.Rows[p]["ICC_DESC"]))
                                     {
