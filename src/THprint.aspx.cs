@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 
 public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -52,7 +51,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
             int i = 0;
             int d = 0;
             var view = new DataView(dtBlock);
-            if (!Information.IsNothing(view))
+            if (view != null)
             {
                 // ToTable with distinct set to true yields one row per theatre description. It
                 // drives one heading row plus that theatre's bookings.
@@ -114,10 +113,9 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                         sb.AppendLine("<td style='white-space: normal;word-break: break-all;' width='15%'>" + HttpUtility.HtmlEncode(Convert.ToString(drow["SurgeryType"])) + "</td>");
                         sb.AppendLine("</tr>");
 
-                        // The single & evaluates both operands. CompareString with textCompare
-                        // false is a binary, case-sensitive comparison, so only the exact string
+                        // The comparison is ordinal and case-sensitive, so only the exact string
                         // "1" turns the detail row on.
-                        if (!Information.IsNothing(dtSR) & Operators.CompareString(@checked, "1", false) == 0)
+                        if (dtSR != null && @checked == "1")
                         {
                             // The detail row is opened here and closed at the final "</tr>" of
                             // this branch, so the open and close tags stay paired.
