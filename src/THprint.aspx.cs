@@ -18,11 +18,9 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
 
     public void THBookingStatusDetails(string fromDate, string ToDate, string Theatre, string @checked)
     {
-        DataTable dt = new DataTable();
         GenFunction objFun = new GenFunction();
         StringBuilder sb;
         sb = new StringBuilder();
-        string surgeonwise = "";
         DateTime fDate = default(DateTime);
         DateTime tDate = default(DateTime);
         DataTable dtBlock = new DataTable();
@@ -426,7 +424,6 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
             }
             sb.AppendLine("  </tbody></table>");
             string strHtmlPage = "";
-            string strFileData = "";
             // The report is merged into the template html/OTBookingStatus.htm under the site root.
             // The file must exist, or the exception goes to the log and nothing is shown.
             string strHtmlPath = Server.MapPath("~") + "/html/";
