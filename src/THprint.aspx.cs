@@ -95,7 +95,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                     foreach (DataRow drow in foundRows)
                     {
                         // i is not reset per theatre, so serial numbers run across the whole
-                        // report. It also tells line 383 whether any booking was printed.
+                        // report. It also tells the i == 0 check below whether any booking was printed.
                         i = i + 1;
                         sb.AppendLine("<tr>");
                         sb.AppendLine("<td width='5%'>" + Convert.ToString(i) + "</td>");
@@ -300,7 +300,7 @@ public partial class Theatre_THprint : System.Web.UI.Page, System.Web.SessionSta
                                     if (!Information.IsDBNull(dtSR1.Rows[p]["NurseName"]))
                                     {
                                         // The role suffix is appended before StrConv, so it is
-                                        // proper-cased together with the name. At line 319 the
+                                        // proper-cased together with the name. For other staff the
                                         // suffix is appended after the conversion instead.
                                         sb.AppendLine(k + ". " + HttpUtility.HtmlEncode(Strings.StrConv(Convert.ToString(dtSR1.Rows[p]["NurseName"] + " (Scrub Nurse)"), VbStrConv.ProperCase, 0)));
                                     }
